@@ -39,6 +39,7 @@ namespace aboutfrm
             try
             {
                 this.mplayer.SoundLocation = "C:\\WINDOWS\\Help\\Tours\\WindowsMediaPlayer\\Audio\\Wav\\wmpaud5.wav";
+                this.mplayer.Load();
                 this.mplayer.PlayLooping();
             }
             catch
@@ -139,24 +140,23 @@ namespace aboutfrm
 
         private void timer_Tick(object sender, EventArgs e)
         {
-            // i holds the direction: 1 moves the label down until Y is 60, 0 moves it up until Y
-            // is -200. The equality checks rely on even values: from 60, steps of 2 reach -200
-            // after 130 ticks.
-            bool flag = this.label1.Location.Y < -200 || (this.i != 1);
+            // i alone holds the direction: 1 moves the label down until Y reaches 60 or more, 0
+            // moves it up until Y reaches -200 or less, from wherever scaling put the label.
+            bool flag = this.i != 1;
             if (!flag)
             {
                 this.label1.Top += 2;
-                flag = this.label1.Location.Y != 60;
+                flag = this.label1.Location.Y < 60;
                 if (!flag)
                 {
                     this.i = 0;
                 }
             }
-            flag = this.label1.Location.Y > 60 || (this.i != 0);
+            flag = this.i != 0;
             if (!flag)
             {
                 this.label1.Top += -2;
-                flag = this.label1.Location.Y != -200;
+                flag = this.label1.Location.Y > -200;
                 if (!flag)
                 {
                     this.i = 1;
