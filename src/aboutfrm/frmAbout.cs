@@ -12,8 +12,8 @@ namespace aboutfrm
         private IContainer components = null;
 
         private Label label1;
-        private SoundPlayer mplayer = new SoundPlayer();
-        private int i = 0;
+        private SoundPlayer soundPlayer = new SoundPlayer();
+        private int direction = 0;
         private Timer timer;
 
         public frmAbout()
@@ -38,9 +38,9 @@ namespace aboutfrm
             // silently.
             try
             {
-                this.mplayer.SoundLocation = "C:\\WINDOWS\\Help\\Tours\\WindowsMediaPlayer\\Audio\\Wav\\wmpaud5.wav";
-                this.mplayer.Load();
-                this.mplayer.PlayLooping();
+                this.soundPlayer.SoundLocation = "C:\\WINDOWS\\Help\\Tours\\WindowsMediaPlayer\\Audio\\Wav\\wmpaud5.wav";
+                this.soundPlayer.Load();
+                this.soundPlayer.PlayLooping();
             }
             catch
             {
@@ -105,7 +105,7 @@ namespace aboutfrm
         private void label1_Click(object sender, EventArgs e)
         {
             this.timer.Enabled = false;
-            this.mplayer.Stop();
+            this.soundPlayer.Stop();
             base.Close();
         }
 
@@ -135,31 +135,31 @@ namespace aboutfrm
         private void frmAbout_FormClosed(object sender, FormClosedEventArgs e)
         {
             this.timer.Enabled = false;
-            this.mplayer.Stop();
+            this.soundPlayer.Stop();
         }
 
         private void timer_Tick(object sender, EventArgs e)
         {
-            // i alone holds the direction: 1 moves the label down until Y reaches 60 or more, 0
-            // moves it up until Y reaches -200 or less, from wherever scaling put the label.
-            bool flag = this.i != 1;
+            // direction 1 moves the label down until Y reaches 60 or more, 0 moves it up until Y
+            // reaches -200 or less, from wherever scaling put the label.
+            bool flag = this.direction != 1;
             if (!flag)
             {
                 this.label1.Top += 2;
                 flag = this.label1.Location.Y < 60;
                 if (!flag)
                 {
-                    this.i = 0;
+                    this.direction = 0;
                 }
             }
-            flag = this.i != 0;
+            flag = this.direction != 0;
             if (!flag)
             {
                 this.label1.Top += -2;
                 flag = this.label1.Location.Y > -200;
                 if (!flag)
                 {
-                    this.i = 1;
+                    this.direction = 1;
                 }
             }
         }
