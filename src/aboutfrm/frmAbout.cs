@@ -142,22 +142,18 @@ namespace aboutfrm
         {
             // direction 1 moves the label down until Y reaches 60 or more, 0 moves it up until Y
             // reaches -200 or less, from wherever scaling put the label.
-            bool flag = this.direction != 1;
-            if (!flag)
+            if (this.direction == 1)
             {
                 this.label1.Top += 2;
-                flag = this.label1.Location.Y < 60;
-                if (!flag)
+                if (this.label1.Location.Y >= 60)
                 {
                     this.direction = 0;
                 }
             }
-            flag = this.direction != 0;
-            if (!flag)
+            if (this.direction == 0)
             {
-                this.label1.Top += -2;
-                flag = this.label1.Location.Y > -200;
-                if (!flag)
+                this.label1.Top -= 2;
+                if (this.label1.Location.Y <= -200)
                 {
                     this.direction = 1;
                 }
