@@ -4,7 +4,6 @@ namespace aboutfrm
     using System.ComponentModel;
     using System.Drawing;
     using System.Media;
-    using System.Text;
     using System.Windows.Forms;
 
     public class frmAbout : Form
@@ -74,7 +73,7 @@ namespace aboutfrm
             this.AutoScaleDimensions = new SizeF(7f, 16f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackgroundImage = (Image)manager.GetObject("$this.BackgroundImage");
-            this.ClientSize = new Size(0x171, 0x76);
+            this.ClientSize = new Size(369, 118);
 
             this.ControlBox = false;
             this.Controls.Add(this.label1);
@@ -106,7 +105,7 @@ namespace aboutfrm
         {
             this.timer.Enabled = false;
             this.soundPlayer.Stop();
-            base.Close();
+            this.Close();
         }
 
         /// <summary>
@@ -125,7 +124,7 @@ namespace aboutfrm
         private void frmAbout_Click(object sender, EventArgs e)
         {
             this.timer.Enabled = false;
-            base.Close();
+            this.Close();
         }
 
         /// <summary>
@@ -163,7 +162,7 @@ namespace aboutfrm
         private void frmAbout_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.timer.Enabled = false;
-            base.Dispose();
+            this.Dispose();
         }
     }
 }
